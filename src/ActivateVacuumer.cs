@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ActivateVacuumer : WorkStep
+{
+    public override void WorkStepIn()
+    {
+        RotatingGravity.Instance.enabled = true;
+    }
+}

@@ -1,0 +1,15 @@
+using Assets.Props.Init;
+using UnityEngine;
+
+namespace Assets.Props.AmazonUnderground
+{
+    public class AmazonDisabled : MonoBehaviour
+    {
+        void Awake()
+        {
+            if (GameMode.IsUnderground)
+                gameObject.SetActive(false);
+        }
+
+    }
+}

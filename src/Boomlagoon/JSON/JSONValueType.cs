@@ -1,0 +1,10 @@
+namespace Boomlagoon.JSON {
+    public enum JSONValueType {
+        String,
+        Number,
+        Object,
+        Array,
+        Boolean,
+        Null
+    }
+}

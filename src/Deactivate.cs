@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Deactivate : MonoBehaviour
+{
+	void Start ()
+	{
+		gameObject.SetActive ( false );
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DeactivateWhen : MonoBehaviour {
+    public void ReallyDeactivate(bool yes)
+    {
+        if (yes)
+            gameObject.SetActive(false);
+    }
+}

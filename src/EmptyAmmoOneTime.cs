@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class EmptyAmmoOneTime : MonoBehaviour {
+
+    private void Start () {
+	    Recycler.Instance.OnAmmoEmpty += () => {
+            if ( AGarbage.AllGarbages.Count == 0 )
+                SendMessage( "StepInVerified" );
+        };
+	}
+}

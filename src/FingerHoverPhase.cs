@@ -1,0 +1,6 @@
+public enum FingerHoverPhase
+{
+    None = 0,
+    Enter = 1,
+    Exit = 2
+}

@@ -1,0 +1,10 @@
+public class GiveMetal : WorkStep
+{
+    public int HowMuch;
+
+    public override void WorkStepIn()
+    {
+        Story.Instance.MetalAvailable += HowMuch;
+        Story.Instance.Save();
+    }
+}

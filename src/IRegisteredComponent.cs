@@ -1,0 +1,4 @@
+public interface IRegisteredComponent
+{
+    System.Type GetRegisteredComponentBaseClassType();
+}

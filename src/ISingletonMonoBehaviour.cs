@@ -1,0 +1,4 @@
+internal interface ISingletonMonoBehaviour
+{
+    bool isSingletonObject { get; }
+}

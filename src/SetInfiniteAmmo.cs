@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SetInfiniteAmmo : MonoBehaviour {
+
+    void Start ()
+    {
+        Recycler.Instance.SetInfiniteAmmo();
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public abstract class SineQuaNon : MonoBehaviour
+{
+    public abstract bool Query();
+}

@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class ToktokSpawner : Spawn
+{
+    public float MinSpacePct;
+
+    private float _previousValue;
+
+    protected override Vector3 SpawnLocation()
+    {
+        float rnd;
+
+        //dont spawn 2 toktok too close from each other (MinSpacePct constrains the limit)
+        do
+        {
+            rnd = UnityEngine.Random.value;
+        } while (Mathf.Abs(rnd - _previousValue) < MinSpacePct);
+
+        _previousValue = rnd;
+
+        var diff = UpperBound.transform.position - LowerBound.transform.position;
+        return LowerBound.transform.position + diff * rnd;
+    }
+}
