@@ -3,6 +3,7 @@ using UnityEngine;
 public class ActivateWhen : MonoBehaviour {
     public void ReallyActivate(bool yes)
     {
-        gameObject.SetActive(true);
+        if (yes)
+            gameObject.SetActive(true);
     }
 }

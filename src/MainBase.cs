@@ -132,7 +132,7 @@ public class MainBase : MonoBehaviour
 
         int wallDamage = (int)BaseHealth;
         this.BaseHealth = Mathf.Max(0, BaseHealth - damage);
-        Stats.Instance.AddWallDamage((int)this.BaseHealth - wallDamage);
+        Stats.Instance.AddWallDamage(wallDamage - (int)this.BaseHealth);
 
         this.WallDamage.SetHealth((int)this.BaseHealth);
 

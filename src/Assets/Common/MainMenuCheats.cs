@@ -32,6 +32,15 @@ namespace Assets.Common
 			cheatCodes.AddLast (new CheatCode ("reload", RestartGame));
 		}
 
+		void Update ()
+		{
+			foreach (var key in UnityEngine.Input.inputString) {
+				foreach (var code in cheatCodes) {
+					code.Input (key.ToString (), Time.time);
+				}
+			}
+		}
+
 		/// <summary>
 		/// The active scene is reloaded after the change so the menu is rebuilt from the new
 		/// completion state.

@@ -1,0 +1,51 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of every test: a clean engine, clean PlayerPrefs in a temporary persistentDataPath,
+/// and no static event handler left over from a previous test.
+/// </summary>
+public abstract class EngineTest : IDisposable
+{
+	protected readonly string DataPath;
+
+	protected EngineTest()
+	{
+		DataPath = Path.Combine(Path.GetTempPath(), "enginetest-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(DataPath);
+		foreach (Type type in typeof(MonoBehaviour).Assembly.GetTypes())
+		{
+			if (type.IsGenericTypeDefinition)
+			{
+				continue;
+			}
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			{
+				if (typeof(Delegate).IsAssignableFrom(field.FieldType) && !field.IsLiteral && !field.IsInitOnly)
+				{
+					field.SetValue(null, null);
+				}
+			}
+		}
+		EngineHost.Reset(DataPath);
+	}
+
+	public void Dispose()
+	{
+		Directory.Delete(DataPath, true);
+	}
+
+	/// <summary>Runs n frames of dt seconds each.</summary>
+	protected static void Frames(int n, float dt = 1f / 30f)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			EngineHost.Frame(dt);
+		}
+	}
+}
