@@ -9,10 +9,6 @@ public abstract class ABigGun : MonoBehaviour
 	public enum BigGunType
 	{
 		VULCAIN_GUN,
-		LASER_GUN,
-		TESLA_GUN,
-		SUPER_SHOT,
-		ATOMIC_NODE,
 	}
 
 	public BigGunType Type;

@@ -8,7 +8,7 @@ using Xunit;
 
 /// <summary>
 /// Base of every test: a clean engine, clean PlayerPrefs in a temporary persistentDataPath,
-/// and no static event handler left over from a previous test.
+/// and no static event handler or lazy singleton left over from a previous test.
 /// </summary>
 public abstract class EngineTest : IDisposable
 {
@@ -18,6 +18,7 @@ public abstract class EngineTest : IDisposable
 	{
 		DataPath = Path.Combine(Path.GetTempPath(), "enginetest-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(DataPath);
+		// No static event handler or lazy singleton (Stats) is left over from a previous test.
 		foreach (Type type in typeof(MonoBehaviour).Assembly.GetTypes())
 		{
 			if (type.IsGenericTypeDefinition)
@@ -26,7 +27,7 @@ public abstract class EngineTest : IDisposable
 			}
 			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 			{
-				if (typeof(Delegate).IsAssignableFrom(field.FieldType) && !field.IsLiteral && !field.IsInitOnly)
+				if ((typeof(Delegate).IsAssignableFrom(field.FieldType) || field.FieldType == type) && !field.IsLiteral && !field.IsInitOnly)
 				{
 					field.SetValue(null, null);
 				}

@@ -124,8 +124,8 @@ public class EngineTests : EngineTest
 	{
 		var wall = new GameObject("wall");
 		wall.AddComponent<BoxCollider2D>();
-		var damage = wall.AddComponent<WallDamage>();
 		wall.AddComponent<SpriteRenderer>();
+		var damage = wall.AddComponent<WallDamage>();
 		damage.DamageSprites = new Sprite[5];
 		wall.AddComponent<MainBase>().WallDamage = damage;
 		var go = new GameObject("rhino");

@@ -104,16 +104,12 @@ namespace UnityEngine
 					return;
 				}
 				_enabled = value;
-				if (gameObject.activeInHierarchy && this is MonoBehaviour)
+				MonoBehaviour mb = this as MonoBehaviour;
+				if (mb != null && mb.Awoken && gameObject.activeInHierarchy)
 				{
-					Lifecycle.Call(this, value ? "OnEnable" : "OnDisable", null, false);
+					Lifecycle.Call(this, value ? "OnEnable" : "OnDisable");
 				}
 			}
-		}
-
-		public bool isActiveAndEnabled
-		{
-			get { return _enabled && gameObject.activeInHierarchy; }
 		}
 	}
 
@@ -182,16 +178,6 @@ namespace UnityEngine
 		public void CancelInvoke(string methodName)
 		{
 			Invokes.Cancel(this, methodName);
-		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return Invokes.IsInvoking(this, methodName);
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
 		}
 	}
 }

@@ -161,11 +161,6 @@ namespace UnityEngine
 			Pending.RemoveAll(e => ReferenceEquals(e.Owner, owner) && (method == null || e.Method == method));
 		}
 
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return Pending.Exists(e => ReferenceEquals(e.Owner, owner) && e.Method == method);
-		}
-
 		internal static void Clear()
 		{
 			Pending.Clear();
@@ -185,7 +180,7 @@ namespace UnityEngine
 					{
 						Pending.Remove(e);
 					}
-					Lifecycle.Call(e.Owner, e.Method, null, false);
+					Lifecycle.Call(e.Owner, e.Method);
 				}
 			}
 		}

@@ -92,7 +92,7 @@ namespace UnityEngine
 					{
 						before(mb);
 					}
-					Lifecycle.Call(mb, message, null, false);
+					Lifecycle.Call(mb, message);
 				}
 			}
 		}
@@ -136,7 +136,7 @@ namespace UnityEngine
 			{
 				if (c.gameObject.activeInHierarchy)
 				{
-					Lifecycle.Call(c, "OnApplicationQuit", null, false);
+					Lifecycle.Call(c, "OnApplicationQuit");
 				}
 			}
 			QuitRequested = true;

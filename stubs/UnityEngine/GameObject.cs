@@ -211,9 +211,9 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			bool received = false;
-			foreach (Component c in Components.ToArray())
+			foreach (Component c in activeInHierarchy ? Components.ToArray() : new Component[0])
 			{
-				received |= Lifecycle.Call(c, methodName, value, true);
+				received |= Lifecycle.Call(c, methodName, value);
 			}
 			if (!received && options == SendMessageOptions.RequireReceiver)
 			{

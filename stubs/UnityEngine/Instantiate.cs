@@ -13,7 +13,7 @@ namespace UnityEngine
 			typeof(Object), typeof(Component), typeof(MonoBehaviour), typeof(Transform), typeof(GameObject)
 		};
 
-		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent)
+		internal static Object Clone(Object original, Vector3? position, Quaternion? rotation)
 		{
 			GameObject source = original as GameObject ?? ((Component)original).gameObject;
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
@@ -25,11 +25,6 @@ namespace UnityEngine
 				{
 					CopyFields(pair.Key, pair.Value, map, 0);
 				}
-			}
-			if (parent != null)
-			{
-				copy.transform.SetParent(parent, false);
-				copy.transform.localPosition = source.transform.localPosition;
 			}
 			if (position.HasValue)
 			{
@@ -86,8 +81,12 @@ namespace UnityEngine
 		// Unity's serialization: public or [SerializeField] fields of scripts, all plain fields of engine types.
 		private static void CopyFields(object source, object target, Dictionary<Object, Object> map, int depth)
 		{
-			for (Type t = source.GetType(); t != null && t != typeof(object) && !Skipped.Contains(t); t = t.BaseType)
+			for (Type t = source.GetType(); t != null && t != typeof(object); t = t.BaseType)
 			{
+				if (Skipped.Contains(t))
+				{
+					continue;
+				}
 				bool engineType = t.Namespace != null && t.Namespace.StartsWith("UnityEngine");
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{

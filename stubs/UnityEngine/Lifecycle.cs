@@ -50,8 +50,8 @@ namespace UnityEngine
 			return all.Length > 0 ? all[0] : null;
 		}
 
-		// Calls the named method on a MonoBehaviour; returns whether it has one.
-		internal static bool Call(Component c, string name, object arg, bool hasArg)
+		// Calls the named method on a MonoBehaviour (the overload taking arg when there is one); returns whether it has one.
+		internal static bool Call(Component c, string name, object arg = null)
 		{
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb == null || c.Destroyed)
@@ -67,17 +67,15 @@ namespace UnityEngine
 			foreach (MethodInfo m in all)
 			{
 				ParameterInfo[] ps = m.GetParameters();
-				bool fits = ps.Length == 1 && (arg == null ? !ps[0].ParameterType.IsValueType : ps[0].ParameterType.IsInstanceOfType(arg));
-				if (hasArg ? fits : ps.Length == 0)
+				if (arg != null ? ps.Length == 1 && ps[0].ParameterType.IsInstanceOfType(arg) : ps.Length == 0)
 				{
 					method = m;
 				}
 			}
-			ParameterInfo[] parameters = method.GetParameters();
 			object[] args = null;
-			if (parameters.Length == 1)
+			if (method.GetParameters().Length == 1)
 			{
-				Type pt = parameters[0].ParameterType;
+				Type pt = method.GetParameters()[0].ParameterType;
 				args = new[] { arg != null || !pt.IsValueType ? arg : Activator.CreateInstance(pt) };
 			}
 			try
@@ -122,11 +120,11 @@ namespace UnityEngine
 			if (!mb.Awoken)
 			{
 				mb.Awoken = true;
-				Call(mb, "Awake", null, false);
+				Call(mb, "Awake");
 			}
 			if (mb.enabled && !c.Destroyed && c.gameObject.activeInHierarchy)
 			{
-				Call(mb, "OnEnable", null, false);
+				Call(mb, "OnEnable");
 			}
 		}
 
@@ -161,7 +159,7 @@ namespace UnityEngine
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (mb != null && mb.Awoken && mb.enabled)
 				{
-					Call(mb, "OnDisable", null, false);
+					Call(mb, "OnDisable");
 				}
 			}
 			Coroutines.Stop(co => ReferenceEquals(co.Owner.gameObject, g));
@@ -186,9 +184,9 @@ namespace UnityEngine
 				{
 					if (mb.enabled && mb.gameObject.activeInHierarchy)
 					{
-						Call(mb, "OnDisable", null, false);
+						Call(mb, "OnDisable");
 					}
-					Call(mb, "OnDestroy", null, false);
+					Call(mb, "OnDestroy");
 				}
 				Coroutines.Stop(co => ReferenceEquals(co.Owner, comp));
 				Invokes.Cancel(comp, null);
@@ -213,7 +211,7 @@ namespace UnityEngine
 					MonoBehaviour mb = c as MonoBehaviour;
 					if (mb != null && mb.Awoken)
 					{
-						Call(mb, "OnDestroy", null, false);
+						Call(mb, "OnDestroy");
 					}
 				}
 			}

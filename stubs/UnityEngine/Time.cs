@@ -4,7 +4,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; private set; }
 		public static float fixedDeltaTime { get; set; }
 		public static float time { get; private set; }
 		public static float timeScale { get; set; }
@@ -12,7 +11,6 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			deltaTime = 0f;
-			unscaledDeltaTime = 0f;
 			fixedDeltaTime = 0.02f;
 			time = 0f;
 			timeScale = 1f;
@@ -20,7 +18,6 @@ namespace UnityEngine
 
 		internal static void Advance(float frameDelta)
 		{
-			unscaledDeltaTime = frameDelta;
 			deltaTime = frameDelta * timeScale;
 			time += deltaTime;
 		}

@@ -37,9 +37,9 @@ namespace UnityEngine
 			set { SetParent(value, true); }
 		}
 
-		public Transform root
+		internal Transform Root
 		{
-			get { return _parent == null ? this : _parent.root; }
+			get { return _parent == null ? this : _parent.Root; }
 		}
 
 		public int childCount
