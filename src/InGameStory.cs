@@ -1,6 +1,7 @@
 /// <summary>
 /// The game scene's story: reads the story at Start and sets the played level's narration,
-/// which Navigation shows on the way back to the menu.
+/// which Navigation shows on the way back to the menu. When the waves are over, the level keeps
+/// its best medal, the next level is selected and the progression (metal included) is saved.
 /// </summary>
 public class InGameStory : Story
 {
@@ -14,6 +15,27 @@ public class InGameStory : Story
 		base.Start();
 		ReadStoryFile();
 		SetNarrationScene();
+		if (YAMGEnemiesSpawn.Instance != null)
+		{
+			YAMGEnemiesSpawn.Instance.OnSpawnsEmpty += LevelOver;
+		}
+	}
+
+	void LevelOver()
+	{
+		var level = FindLevel(LevelSelector.SelectedLevel);
+		var medal = MedalForLevel();
+		if (medal > LevelCompletion(level))
+		{
+			Progression.Add(level["id"].Str, medal.ToString());
+		}
+
+		var nextLevel = FindNextLevel();
+		if (nextLevel != null)
+		{
+			LevelSelector.SelectedLevel = nextLevel["levelfile"].Str;
+		}
+		Save();
 	}
 
 	public bool IsBossLevel(string levelfile)

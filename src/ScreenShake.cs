@@ -28,7 +28,7 @@ public class ScreenShake : MonoBehaviour
 		if (_shakeTime > 0)
 		{
 			var newPos = Random.insideUnitSphere * _shakeAmount * ShakeFactor;
-			newPos.z = _camPosition.z;
+			newPos.z = 0;
 			transform.position = _camPosition + newPos;
 			_shakeTime -= Time.deltaTime;
 			

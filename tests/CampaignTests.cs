@@ -105,6 +105,27 @@ public class CampaignTests : EngineTest
 		Assert.Null(story.FindNextLevel());
 	}
 
+	static void PlayLevelOne(float wallHealth)
+	{
+		MainBase.FinalBaseHealth = wallHealth;
+		LevelSelector.SelectedLevel = "level1";
+		var spawn = Make<YAMGEnemiesSpawn>();
+		var story = Make<InGameStory>();
+		Frames(2);
+		UnityEngine.Object.Destroy(spawn.gameObject);
+		UnityEngine.Object.Destroy(story.gameObject);
+		EngineHost.Frame();
+	}
+
+	[Fact]
+	public void EndOfTheWavesKeepsTheBestMedalSelectsTheNextLevelAndSaves()
+	{
+		PlayLevelOne(95f);
+		Assert.Equal("level2", LevelSelector.SelectedLevel);
+		PlayLevelOne(40f);
+		Assert.Equal(C.GOLD, Medal(Menu(), "level1"));
+	}
+
 	[Fact]
 	public void BuyingPaysEachPriceUntilMaxLevel()
 	{
