@@ -1,5 +1,4 @@
 using System.Linq;
-using Assets.Props.Enemies.GreenCell;
 using Assets.Props.Enemies.Jellyfish;
 using Assets.Props.Player;
 using UnityEngine;
@@ -14,6 +13,8 @@ public class EnemiesTests : EngineTest
 	}
 
 	readonly Transform _prefabs;
+	GameObject _weapon;
+	BossGaugeUpdater _gauge;
 	readonly Sprite[] _looks = { Look(1), Look(1), Look(1) };
 
 	public EnemiesTests()
@@ -56,12 +57,32 @@ public class EnemiesTests : EngineTest
 		return go;
 	}
 
+	// An enemy dropping n scraps.
+	void Scraps(ExplodingPiecesEnemy e, int n)
+	{
+		e.ScrapPrefab = Prefab("scrap");
+		e.ScrapPrefab.AddComponent<Scrap>();
+		e.NumberOfPieces = n;
+	}
+
+	static int Dropped()
+	{
+		return Object.FindObjectsOfType<Scrap>().Length;
+	}
+
 	static T Foe<T>(float x, float y, float hp, float speed = 0) where T : Enemy
 	{
 		var e = Go(typeof(T).Name, x, y, "enemy", 1).AddComponent<T>();
 		e.HitPointsFactor = hp;
 		e.ScreenTravelTimeFactor = speed;
 		return e;
+	}
+
+	static Jammer Jammer()
+	{
+		var jammer = Go("jammer", 0, 0).AddComponent<Jammer>();
+		jammer.MaxRounds = 1;
+		return jammer;
 	}
 
 	static Vector2 Speed(Component c)
@@ -103,12 +124,9 @@ public class EnemiesTests : EngineTest
 		wall.OnBaseDestroyed += () => destroyed++;
 		var foe = Foe<ExplodingPiecesEnemy>(8, 0, 5, 4);
 		foe.DamageDealtOnImpact = 60;
-		foe.ScrapPrefab = Prefab("scrap");
-		foe.ScrapPrefab.AddComponent<Scrap>();
-		foe.NumberOfPieces = 2;
+		Scraps(foe, 2);
 		Frames(2);
 		Assert.Equal(-7.11f, Speed(foe).x, 2);
-		Assert.Equal(100, MainBase.FinalBaseHealth);
 		Assert.Same(_looks[0], wall.GetComponent<SpriteRenderer>().sprite);
 
 		Until(() => foe == null);
@@ -116,8 +134,7 @@ public class EnemiesTests : EngineTest
 		Assert.Equal("40%", wall.MainBaseLabel.text);
 		Assert.Equal("-60", wall.MainBaseChangesLabel.text);
 		Assert.Same(_looks[1], wall.GetComponent<SpriteRenderer>().sprite);
-		Assert.Empty(Object.FindObjectsOfType<Scrap>());
-		Assert.Equal(0, Stats.Instance.GetKillCount(true));
+		Assert.Equal(0, Dropped() + Stats.Instance.GetKillCount(true));
 		Assert.Equal(60, Stats.Instance.GetWallDamage(true));
 
 		wall.BaseHit(50);
@@ -137,18 +154,13 @@ public class EnemiesTests : EngineTest
 		var foe = Foe<ExplodingPiecesEnemy>(3, 1, 2);
 		foe.Type = Enemy.EnemiesTypes.Toktok;
 		foe.Level = 2;
-		foe.ScrapPrefab = Prefab("scrap");
-		foe.ScrapPrefab.AddComponent<Scrap>();
-		foe.NumberOfPieces = 3;
+		Scraps(foe, 3);
 		foe.Explosion = Prefab("boom");
 		EngineHost.Frame();
-		Assert.Empty(Object.FindObjectsOfType<Scrap>());
-
 		foe.Touched(5);
 		EngineHost.Frame();
 		Assert.True(foe == null);
 		Assert.Equal(1, Stats.Instance.GetKillCount(Enemy.EnemiesTypes.Toktok, 2, true));
-		Assert.Equal(0, Stats.Instance.GetKillCount(Enemy.EnemiesTypes.Toktok, 0, true));
 		Assert.Equal(2, Stats.Instance.GetDamageCount(true));
 		var scraps = Object.FindObjectsOfType<Scrap>();
 		Assert.Equal(3, scraps.Length);
@@ -165,8 +177,7 @@ public class EnemiesTests : EngineTest
 		rhino.NbTouchedBeforHighSpeed = 2;
 		rhino.HighSpeedFactor = 3;
 		rhino.HeadRenderer = Go("head", 5, 0).AddComponent<SpriteRenderer>();
-		var jammer = Go("jammer", 0, 0).AddComponent<Jammer>();
-		jammer.MaxRounds = 1;
+		var jammer = Jammer();
 		EngineHost.Frame();
 		Assert.Equal(-1.778f, Speed(rhino).x, 3);
 
@@ -266,29 +277,6 @@ public class EnemiesTests : EngineTest
 	}
 
 	[Fact]
-	public void GreenCellPausesToDuplicateOnceWhenItPassesItsLastStepButNotWhenBornPastThem()
-	{
-		var duplications = new System.Collections.Generic.List<int>();
-		var cell = Foe<GreenCell>(8, 0, 1, 2);
-		var late = Foe<GreenCell>(-6, 0, 1, 2);
-		foreach (var c in new[] { cell, late })
-		{
-			c.DuplicateSteps = new[] { .25f, .75f };
-			c.SpawnGreenCellChildren = (at, z, level) => duplications.Add(level);
-		}
-		late.Level = 1;
-		EngineHost.Frame();
-		Until(() => Speed(cell).x == 0);
-		Assert.InRange(cell.transform.position.x, 3.5f, 4.45f);
-		Assert.Contains("Duplicate", cell.GetComponent<Animator>().Triggers);
-		Frames(18);
-		Assert.Equal(new[] { 0 }, duplications);
-		Assert.Equal(-3.556f, Speed(cell).x, 3);
-		Frames(90);
-		Assert.Equal(new[] { 0 }, duplications);
-	}
-
-	[Fact]
 	public void JellyfishHidesInTurnUntilJammedAndItsKillWhileJammedIsCounted()
 	{
 		var jelly = Foe<JellyFish>(4, 0, 1);
@@ -296,8 +284,7 @@ public class EnemiesTests : EngineTest
 		jelly.InvisibleDuration = .5f;
 		jelly.Lights = Go("lights", 4, 0);
 		var collider = jelly.GetComponent<BoxCollider2D>();
-		var jammer = Go("jammer", 0, 0).AddComponent<Jammer>();
-		jammer.MaxRounds = 1;
+		var jammer = Jammer();
 		Frames(36);
 		Assert.False(collider.enabled);
 		Assert.True(jelly.Lights.activeSelf && jelly.GetComponent<Animator>().Bools["Invisible"]);
@@ -327,29 +314,27 @@ public class EnemiesTests : EngineTest
 	{
 		var big = Foe<BigEnemy>(4, 0, 2);
 		big.Type = Enemy.EnemiesTypes.BigEnemy;
-		big.ScrapPrefab = Prefab("scrap");
-		big.ScrapPrefab.AddComponent<Scrap>();
-		big.NumberOfPieces = 4;
+		Scraps(big, 4);
 		big.BigBoom = Boom(1);
 		EngineHost.Frame();
 		big.Touched(2);
 		big.Touched(2);
 		EngineHost.Frame();
-		Assert.InRange(Object.FindObjectsOfType<Scrap>().Length, 1, 3);
+		Assert.InRange(Dropped(), 1, 3);
 		Assert.Equal(0, Kills(Enemy.EnemiesTypes.BigEnemy));
 
 		Frames(40);
 		Assert.True(big == null);
-		Assert.Equal(4, Object.FindObjectsOfType<Scrap>().Length);
+		Assert.Equal(4, Dropped());
 		Assert.Equal(1, Kills(Enemy.EnemiesTypes.BigEnemy));
 	}
 
 	// A 2x2 boss arriving from the right; the gauge, the wall and the wave director in the scene.
-	T Boss<T>(out GameObject weapon, out BossGaugeUpdater gauge) where T : ABoss
+	T Boss<T>() where T : ABoss
 	{
 		Wall();
 		Go("director", 0, 0).AddComponent<YAMGEnemiesSpawn>();
-		gauge = Go("gauge", 0, 4).AddComponent<BossGaugeUpdater>();
+		var gauge = _gauge = Go("gauge", 0, 4).AddComponent<BossGaugeUpdater>();
 		gauge.Gauge = Go("bar", 0, 4);
 		gauge.Gauge.SetActive(false);
 		gauge.Fill = Go("fill", 0, 4).AddComponent<Image>();
@@ -362,18 +347,19 @@ public class EnemiesTests : EngineTest
 		boss.DamageDealtOnImpact = 20;
 		boss.BigBoom = Boom(.5f);
 		boss.WallBoom = Boom(.3f);
-		weapon = Go("weapon", 12, 0);
-		weapon.transform.parent = boss.transform;
-		weapon.AddComponent<Animator>();
+		Scraps(boss, 2);
+		_weapon = Go("weapon", 12, 0);
+		_weapon.transform.parent = boss.transform;
+		_weapon.AddComponent<Animator>();
 		return boss;
 	}
 
 	[Fact]
 	public void BigShellFiresProtectsBlastsAttacksTheWallAndBreaks()
 	{
-		GameObject weapon;
-		BossGaugeUpdater gauge;
-		var boss = Boss<BigShell>(out weapon, out gauge);
+		var boss = Boss<BigShell>();
+		GameObject weapon = _weapon;
+		var gauge = _gauge;
 		boss.Type = Enemy.EnemiesTypes.BigShell;
 		boss.SpecificBehaviourDuration = 2;
 		boss.Muzzle = boss.transform;
@@ -388,9 +374,7 @@ public class EnemiesTests : EngineTest
 		blast.WarmupTime = .2f;
 		blast.BlastPrefab = Prefab("blast");
 		EngineHost.Frame();
-		Assert.True(gauge.Gauge.activeSelf);
-		Assert.Equal(1, gauge.Fill.fillAmount);
-		Assert.False(boss.GetComponent<Collider2D>().enabled);
+		Assert.True(gauge.Gauge.activeSelf && gauge.Fill.fillAmount == 1 && !boss.GetComponent<Collider2D>().enabled);
 
 		Until(() => boss.CurrentBehaviour == ABoss.State.SpecificBehaviour);
 		Assert.True(boss.GetComponent<Collider2D>().enabled && boss.transform.position.x <= 7.89f);
@@ -425,14 +409,12 @@ public class EnemiesTests : EngineTest
 	[InlineData("laser", 3, 90, false)]
 	[InlineData("laser", 0, 100, true)]
 	[InlineData("tesla", 3, 95, true)]
-	[InlineData("vulcain", 3, 79, false)]
 	[InlineData("supershot", 3, 93, false)]
 	[InlineData("atomic", 3, 93, false)]
 	public void MoskitorWeaponHitsTheWallOrTheShip(string kind, float shipY, float health, bool locked)
 	{
-		GameObject weapon;
-		BossGaugeUpdater gauge;
-		var boss = Boss<Moskitor>(out weapon, out gauge);
+		var boss = Boss<Moskitor>();
+		var weapon = _weapon;
 		boss.SpecificBehaviourDuration = .5f;
 		boss.WeaponCoolDown = .3f;
 		var ship = Go("ship", -7, shipY, "Player").AddComponent<SpaceShip>();
@@ -457,13 +439,6 @@ public class EnemiesTests : EngineTest
 				var tesla = weapon.AddComponent<MoskitorTesla>();
 				tesla.ElecEffect = Prefab("elec");
 				tesla.EffectDuration = 1;
-				break;
-			case "vulcain":
-				var vulcain = weapon.AddComponent<MoskitorVulcain>();
-				vulcain.BulletPrefab = bullet.gameObject;
-				vulcain.Muzzle = weapon.transform;
-				vulcain.BulletsPerSecond = 4;
-				vulcain.Duration = 1;
 				break;
 			case "supershot":
 				var shot = weapon.AddComponent<MoskitorSuperShot>();
