@@ -35,24 +35,18 @@ public class EnemiesTests : EngineTest
 		return Sprite.Create(new Texture2D(size, size), new Rect(0, 0, size, size), new Vector2(.5f, .5f), 1);
 	}
 
-	static GameObject Go(string name, float x, float y, string tag = "Untagged", float size = 0)
+	// A body with a look and an animator, as enemies have.
+	static GameObject Body(string name, float x, float y, float size)
 	{
-		var go = new GameObject(name);
-		go.tag = tag;
-		go.transform.position = new Vector3(x, y, 0);
-		if (size > 0)
-		{
-			go.AddComponent<BoxCollider2D>().size = new Vector2(size, size);
-			go.AddComponent<Rigidbody2D>();
-			go.AddComponent<Animator>();
-			go.AddComponent<SpriteRenderer>().sprite = Look((int)size);
-		}
+		var go = Go(name, x, y, "enemy", size);
+		go.AddComponent<Animator>();
+		go.AddComponent<SpriteRenderer>().sprite = Look((int)size);
 		return go;
 	}
 
 	GameObject Prefab(string name, float size = 0)
 	{
-		var go = Go(name, 0, 0, size > 0 ? "enemy" : "Untagged", size);
+		var go = size > 0 ? Body(name, 0, 0, size) : Go(name, 0, 0);
 		go.transform.parent = _prefabs;
 		return go;
 	}
@@ -72,7 +66,7 @@ public class EnemiesTests : EngineTest
 
 	static T Foe<T>(float x, float y, float hp, float speed = 0) where T : Enemy
 	{
-		var e = Go(typeof(T).Name, x, y, "enemy", 1).AddComponent<T>();
+		var e = Body(typeof(T).Name, x, y, 1).AddComponent<T>();
 		e.HitPointsFactor = hp;
 		e.ScreenTravelTimeFactor = speed;
 		return e;

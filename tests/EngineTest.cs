@@ -41,6 +41,20 @@ public abstract class EngineTest : IDisposable
 		Directory.Delete(DataPath, true);
 	}
 
+	/// <summary>An object at (x, y); with a size, a box collider and a rigidbody as well.</summary>
+	protected static GameObject Go(string name, float x, float y, string tag = "Untagged", float size = 0)
+	{
+		var go = new GameObject(name);
+		go.tag = tag;
+		go.transform.position = new Vector3(x, y, 0);
+		if (size > 0)
+		{
+			go.AddComponent<BoxCollider2D>().size = new Vector2(size, size);
+			go.AddComponent<Rigidbody2D>();
+		}
+		return go;
+	}
+
 	/// <summary>Runs n frames of dt seconds each.</summary>
 	protected static void Frames(int n, float dt = 1f / 30f)
 	{

@@ -31,19 +31,6 @@ public class ShipTests : EngineTest
 		_prefabs = holder.transform;
 	}
 
-	static GameObject Go(string name, float x, float y, string tag = "Untagged", float size = 0)
-	{
-		var go = new GameObject(name);
-		go.tag = tag;
-		go.transform.position = new Vector3(x, y, 0);
-		if (size > 0)
-		{
-			go.AddComponent<BoxCollider2D>().size = new Vector2(size, size);
-			go.AddComponent<Rigidbody2D>();
-		}
-		return go;
-	}
-
 	GameObject Prefab(string tag = "laser", float size = 0.2f)
 	{
 		var go = Go("prefab", 0, 0, tag, size);
