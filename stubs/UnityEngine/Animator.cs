@@ -26,11 +26,5 @@ namespace UnityEngine
 		{
 			Bools[name] = value;
 		}
-
-		public bool GetBool(string name)
-		{
-			bool value;
-			return Bools.TryGetValue(name, out value) && value;
-		}
 	}
 }

@@ -8,11 +8,6 @@ namespace UnityEngine
 			System.Console.Out.WriteLine(message);
 		}
 
-		public static void LogWarning(object message)
-		{
-			System.Console.Error.WriteLine("Warning: " + message);
-		}
-
 		public static void LogError(object message)
 		{
 			System.Console.Error.WriteLine("Error: " + message);

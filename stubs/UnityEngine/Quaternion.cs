@@ -36,28 +36,6 @@ namespace UnityEngine
 			return Euler(euler.x, euler.y, euler.z);
 		}
 
-		public Vector3 eulerAngles
-		{
-			get
-			{
-				var m12 = 2f * (y * z - w * x);
-				var ax = Mathf.Asin(Mathf.Clamp(-m12, -1f, 1f));
-				var ay = Mathf.Atan2(2f * (x * z + w * y), 1f - 2f * (x * x + y * y));
-				var az = Mathf.Atan2(2f * (x * y + w * z), 1f - 2f * (x * x + z * z));
-				return new Vector3(Wrap(ax * Mathf.Rad2Deg), Wrap(ay * Mathf.Rad2Deg), Wrap(az * Mathf.Rad2Deg));
-			}
-			set
-			{
-				this = Euler(value);
-			}
-		}
-
-		static float Wrap(float degrees)
-		{
-			degrees %= 360f;
-			return degrees < 0f ? degrees + 360f : degrees;
-		}
-
 		public static Quaternion operator *(Quaternion a, Quaternion b)
 		{
 			return new Quaternion(

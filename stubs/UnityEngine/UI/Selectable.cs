@@ -35,7 +35,6 @@ namespace UnityEngine.UI
 
 		public Navigation navigation;
 		public Transition transition = Transition.ColorTint;
-		public bool interactable = true;
 	}
 
 	public class Button : Selectable
