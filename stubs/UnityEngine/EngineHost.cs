@@ -59,7 +59,7 @@ namespace UnityEngine
 		{
 			FrameCount++;
 			Time.Advance(deltaTime);
-			Run("Start", mb => !mb.Started, mb => mb.Started = true);
+			RunStart();
 
 			_fixedAccumulator += Time.deltaTime;
 			float frameDelta = Time.deltaTime;
@@ -73,12 +73,19 @@ namespace UnityEngine
 			}
 			Time.deltaTime = frameDelta;
 
+			// What the physics step switched on starts before its first Update, as in Unity.
+			RunStart();
 			Run("Update", mb => mb.Started, null);
 			Coroutines.Resume(false);
 			Run("LateUpdate", mb => mb.Started, null);
 			Invokes.Run();
 			EndOfFrame();
 			Input.Clear(false);
+		}
+
+		private static void RunStart()
+		{
+			Run("Start", mb => !mb.Started, mb => mb.Started = true);
 		}
 
 		private static void Run(string message, Predicate<MonoBehaviour> when, Action<MonoBehaviour> before)
