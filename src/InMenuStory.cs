@@ -125,19 +125,16 @@ public class InMenuStory : Story
 	/// </summary>
 	void SetCompletion(IEnumerable<JSONObject> levels, LevelSelector.Completion completion)
 	{
-		var ids = levels.Select(x => x["id"].Str).ToList();
-		if (completion == LevelSelector.Completion.INCOMPLETE)
+		foreach (var level in levels)
 		{
-			var kept = new JSONObject();
-			foreach (var entry in Progression.Where(x => !ids.Contains(x.Key)))
+			if (completion == LevelSelector.Completion.INCOMPLETE)
 			{
-				kept.Add(entry.Key, entry.Value);
+				Progression.Remove(level["id"].Str);
 			}
-			Progression = kept;
-		}
-		else
-		{
-			ids.ForEach(id => Progression.Add(id, completion.ToString()));
+			else
+			{
+				Progression.Add(level["id"].Str, completion.ToString());
+			}
 		}
 		Save();
 	}

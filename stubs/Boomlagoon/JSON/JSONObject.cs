@@ -59,6 +59,12 @@ namespace Boomlagoon.JSON
 			_values[key] = value;
 		}
 
+		public void Remove(string key)
+		{
+			_keys.Remove(key);
+			_values.Remove(key);
+		}
+
 		public bool ContainsKey(string key)
 		{
 			return _values.ContainsKey(key);
