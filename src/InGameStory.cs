@@ -1,7 +1,7 @@
 /// <summary>
-/// The game scene's story: reads the story at Start and sets the played level's narration,
-/// which Navigation shows on the way back to the menu. When the waves are over, the level keeps
-/// its best medal, the next level is selected and the progression (metal included) is saved.
+/// The game scene's story: reads the story at Start, with no narration yet. When the waves are
+/// over, the level keeps its best medal, its narration is set (Navigation shows it on the way back
+/// to the menu), the next level is selected and the progression (metal included) is saved.
 /// </summary>
 public class InGameStory : Story
 {
@@ -14,7 +14,7 @@ public class InGameStory : Story
 	{
 		base.Start();
 		ReadStoryFile();
-		SetNarrationScene();
+		DisableNarration();
 		if (YAMGEnemiesSpawn.Instance != null)
 		{
 			YAMGEnemiesSpawn.Instance.OnSpawnsEmpty += LevelOver;
@@ -29,6 +29,7 @@ public class InGameStory : Story
 		{
 			Progression.Add(level["id"].Str, medal.ToString());
 		}
+		SetNarrationScene();
 
 		var nextLevel = FindNextLevel();
 		if (nextLevel != null)

@@ -6,7 +6,8 @@ public class PauseMenu : MonoBehaviour
 	public RectTransform MainPanel;
 
 	/// <summary>
-	/// The pause panel starts hidden; Pause and Resume swap which of the two panels is shown.
+	/// The pause panel starts hidden; Pause and Resume swap which of the two panels is shown
+	/// and stop or restart time.
 	/// </summary>
 	void Start()
 	{
@@ -17,11 +18,13 @@ public class PauseMenu : MonoBehaviour
 	{
 		PausePanel.gameObject.SetActive(true);
 		MainPanel.gameObject.SetActive(false);
+		Time.timeScale = 0;
 	}
 
 	void Resume()
 	{
 		PausePanel.gameObject.SetActive(false);
 		MainPanel.gameObject.SetActive(true);
+		Time.timeScale = 1;
 	}
 }

@@ -159,7 +159,7 @@ public class Stats
 
 		// Key is the enum name, then the level, then "Killed". GetKillCount(type, ...) sums levels
 		// from 0 upward and stops at the first missing level.
-		string statKey = type + lvl + EnemyKilledKey;
+		string statKey = type.ToString() + lvl + EnemyKilledKey;
 		IncrementStat(statKey);
 		IncrementStat(TotalEnemiesKilledKey);
 	}
@@ -353,12 +353,12 @@ public class Stats
 		int lvl = 0;
 		int total = 0;
 
-		string statKey = type + lvl + EnemyKilledKey;
+		string statKey = type.ToString() + lvl + EnemyKilledKey;
 
 		while (Contains(statKey, onlyCurrentWave))
 		{
 			total += GetCount(statKey, onlyCurrentWave);
-			statKey = type + (lvl + 1) + EnemyKilledKey;
+			statKey = type.ToString() + (lvl + 1) + EnemyKilledKey;
 			lvl++;
 		}
 		return total;
@@ -371,7 +371,7 @@ public class Stats
 			return 0;
 		}
 
-		string statKey = type + lvl + EnemyKilledKey;
+		string statKey = type.ToString() + lvl + EnemyKilledKey;
 		return GetCount(statKey, onlyCurrentWave);
 	}
 

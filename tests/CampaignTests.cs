@@ -215,10 +215,18 @@ public class CampaignTests : EngineTest
 		Assert.False(InMenuStory.Instance.IsUnlocked(InMenuStory.Instance.FindItemNamed("JAMMER")));
 	}
 
+	// A game scene whose waves are over at once.
+	static void Won()
+	{
+		Make<YAMGEnemiesSpawn>();
+		Make<InGameStory>();
+		Make<Navigation>();
+	}
+
 	[Fact]
 	public void BackToTheMenuDetoursOnceThroughTheNarration()
 	{
-		EngineHost.RegisterScene("game", () => { Make<InGameStory>(); Make<Navigation>(); });
+		EngineHost.RegisterScene("game", Won);
 		EngineHost.RegisterScene("main_menu", () => { });
 		EngineHost.RegisterScene("chapter1", () => { });
 		LevelSelector.SelectedLevel = "level1";
@@ -232,10 +240,38 @@ public class CampaignTests : EngineTest
 	}
 
 	[Fact]
+	public void NarrationFollowsTheLevelsEndNotItsStart()
+	{
+		EngineHost.RegisterScene("left", () => { Make<InGameStory>(); Make<Navigation>(); });
+		EngineHost.RegisterScene("game", Won);
+		EngineHost.RegisterScene("main_menu", () => { });
+		EngineHost.RegisterScene("chapter9", () => { });
+		LevelSelector.SelectedLevel = "level1";
+		Load("left");
+		Navigation.Instance.LoadMenu();
+		EngineHost.Frame();
+		Assert.Equal("main_menu", SceneManager.GetActiveScene().name);
+		var story = Menu();
+		Assert.False(story.HasSeenNarration("chapter1"));
+
+		foreach (var level in new[] { "level1", "level3", "level4" })
+		{
+			LevelSelector.SelectedLevel = level;
+			story.CheatCurrentLevelCompletion(C.BRONZE);
+		}
+		LevelSelector.SelectedLevel = "level2";
+		MainBase.FinalBaseHealth = 60;
+		Load("game");
+		Navigation.Instance.LoadMenu();
+		EngineHost.Frame();
+		Assert.Equal("chapter9", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
 	public void NarrationSlidesEndInTheWeaponsPanel()
 	{
 		var slides = new[] { Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero), Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero) };
-		EngineHost.RegisterScene("game", () => { Make<InGameStory>(); Make<Navigation>(); });
+		EngineHost.RegisterScene("game", Won);
 		EngineHost.RegisterScene("chapter1", () => { Make<Navigation>(); Make<NextImage>(n => n.NextSprites = slides); });
 		EngineHost.RegisterScene("main_menu", () => BuildMenu());
 		LevelSelector.SelectedLevel = "level1";

@@ -92,6 +92,7 @@ public class FirstCommitJobsTests : EngineTest
 		s.AddInGameBonus("COMBO", 5);
 		s.AddInGameBonus("FREE", 0);
 		Assert.Equal(new[] { 2, 3, 1, 2 }, new[] { s.GetKillCount(Enemy.EnemiesTypes.Rhino, false), s.GetKillCount(true), s.GetDamageCount(false), s.GetInGameBonusCount("COMBO", true) });
+		Assert.Equal(new[] { 1, 1, 0, 1 }, new[] { (int)s.Statistics["Rhino0Killed"].Number, (int)s.Statistics["Rhino1Killed"].Number, s.GetKillCount(Enemy.EnemiesTypes.Narval, false), s.GetKillCount(Enemy.EnemiesTypes.Rhino, 1, false) });
 		Assert.Equal(new Dictionary<string, int> { { "COMBO", 15 } }, s.GetAllInGameBonusCount(false));
 	}
 
@@ -369,9 +370,9 @@ public class FirstCommitJobsTests : EngineTest
 		Frames(1);
 		Assert.False(pause.PausePanel.gameObject.activeSelf || hide.gameObject.activeSelf);
 		pause.SendMessage("Pause");
-		Assert.True(pause.PausePanel.gameObject.activeSelf && !pause.MainPanel.gameObject.activeSelf);
+		Assert.True(pause.PausePanel.gameObject.activeSelf && !pause.MainPanel.gameObject.activeSelf && Time.timeScale == 0);
 		pause.SendMessage("Resume");
-		Assert.True(pause.MainPanel.gameObject.activeSelf && !pause.PausePanel.gameObject.activeSelf);
+		Assert.True(pause.MainPanel.gameObject.activeSelf && !pause.PausePanel.gameObject.activeSelf && Time.timeScale == 1);
 		other.isOn = false;
 		Assert.False(mine.isOn);
 
