@@ -339,6 +339,8 @@ static class Program
 		var prefabs = Obj("Prefabs");
 		Roots.Remove(prefabs);
 		var scrap = Body("Scrap", prefabs, 0, 0, .4f).AddComponent<AmmoGarbage>();
+		scrap.GetComponent<BoxCollider2D>().isTrigger = false;
+		scrap.GetComponent<Rigidbody2D>().drag = 2;
 		scrap.NbAmmo = 3;
 		scrap.NbMetalFragment = 5;
 		scrap.gameObject.AddComponent<SpriteRenderer>().sprite = Blank("scrap");
@@ -353,13 +355,18 @@ static class Program
 		Canvas = Ui("Canvas", null);
 		var hud = Ui("HUD", Canvas);
 		var wallBase = Obj("Base", null, -8, 0);
-		wallBase.AddComponent<BoxCollider2D>().size = new Vector2(1, 10);
+		var wallBox = wallBase.AddComponent<BoxCollider2D>();
+		wallBox.size = new Vector2(1, 10);
+		wallBox.isTrigger = true;
 		var wall = Obj("Wall", wallBase);
 		var damage = wall.AddComponent<WallDamage>();
 		damage.DamageSprites = Enumerable.Range(0, 4).Select(i => Blank("wall " + i)).ToArray();
 		wall.AddComponent<SpriteRenderer>().sprite = damage.DamageSprites[0];
 		var zone = Obj("ReloadZone", wallBase, 1, -3).AddComponent<BoxCollider2D>();
 		zone.size = new Vector2(2, 4);
+		zone.isTrigger = true;
+		// The ground along the bottom of the screen, where scraps land.
+		Obj("Ground", null, 0, -5.5f).AddComponent<BoxCollider2D>().size = new Vector2(40, 1);
 		var mainBase = wallBase.AddComponent<MainBase>();
 		mainBase.WallDamage = damage;
 		mainBase.MainBaseLabel = Label("BaseLabel", hud);

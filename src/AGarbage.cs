@@ -33,7 +33,8 @@ public abstract class AGarbage : MonoBehaviour
 			return;
 
 		Vector2 force = RotatingGravity.Instance.VaccumForce;
-		if (Mathf.Abs(force.x) > 0.001f)
+		// Switched off (tutorial), the vacuum pulls nothing: scraps fall as when the phone is flat.
+		if (Mathf.Abs(force.x) > 0.001f && RotatingGravity.Instance.enabled)
 		{
 			Vector2 towardsShip = SpaceShip.Instance.transform.position - transform.position;
 			force = towardsShip.normalized * Mathf.Abs(force.x);

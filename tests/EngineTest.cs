@@ -41,7 +41,7 @@ public abstract class EngineTest : IDisposable
 		Directory.Delete(DataPath, true);
 	}
 
-	/// <summary>An object at (x, y); with a size, a box collider and a rigidbody as well.</summary>
+	/// <summary>An object at (x, y); with a size, a trigger box collider and a rigidbody as well.</summary>
 	protected static GameObject Go(string name, float x, float y, string tag = "Untagged", float size = 0)
 	{
 		var go = new GameObject(name);
@@ -49,7 +49,9 @@ public abstract class EngineTest : IDisposable
 		go.transform.position = new Vector3(x, y, 0);
 		if (size > 0)
 		{
-			go.AddComponent<BoxCollider2D>().size = new Vector2(size, size);
+			var box = go.AddComponent<BoxCollider2D>();
+			box.size = new Vector2(size, size);
+			box.isTrigger = true;
 			go.AddComponent<Rigidbody2D>();
 		}
 		return go;

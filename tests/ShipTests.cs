@@ -50,13 +50,29 @@ public class ShipTests : EngineTest
 	GameObject Scrap(int ammo, int metal)
 	{
 		var go = Prefab("Untagged", 0.3f);
+		go.GetComponent<BoxCollider2D>().isTrigger = false;
+		go.GetComponent<Rigidbody2D>().drag = 2;
 		var scrap = go.AddComponent<AmmoGarbage>();
 		scrap.NbAmmo = ammo;
 		scrap.NbMetalFragment = metal;
 		return go;
 	}
 
-	// The game scene: the wall on the left (x = -7), the base's reload zone at its foot, the ship above it.
+	// A shot whose explosion gives a DOUBLE FRAG of the reward for two kills.
+	GameObject FragShot(int reward)
+	{
+		var shot = Shot();
+		var explosion = shot.AddComponent<TriggerExplosion>();
+		explosion.Damage = 5;
+		explosion.Radius = 2;
+		var frag = shot.AddComponent<XFrag>();
+		frag.KillsRequired = 2;
+		frag.Reward = reward;
+		return shot;
+	}
+
+	// The game scene: the wall on the left (x = -7), the base's reload zone at its foot, the ship above it,
+	// the ground along the bottom of the screen.
 	void Game(int ammo = 10, params GameObject[] shots)
 	{
 		var cam = Go("cam", 0, 0, "MainCamera");
@@ -68,6 +84,8 @@ public class ShipTests : EngineTest
 		_base = Go("base", -7, -4);
 		var zone = _base.AddComponent<BoxCollider2D>();
 		zone.size = new Vector2(2, 2);
+		zone.isTrigger = true;
+		Go("ground", 0, -5.5f).AddComponent<BoxCollider2D>().size = new Vector2(40, 1);
 		var ship = Go("ship", -7, 2, "Player", 1);
 		_ship = ship.AddComponent<SpaceShip>();
 		_ship.Speed = 6;
@@ -201,14 +219,7 @@ public class ShipTests : EngineTest
 	[InlineData(Enemy.EnemiesTypes.BossBullet, 0)]
 	public void OneBulletsTwoKillsGiveDoubleFragAndTheFrameBonus(Enemy.EnemiesTypes type, int frags)
 	{
-		var shot = Shot();
-		var explosion = shot.AddComponent<TriggerExplosion>();
-		explosion.Damage = 5;
-		explosion.Radius = 2;
-		var frag = shot.AddComponent<XFrag>();
-		frag.KillsRequired = 2;
-		frag.Reward = 5;
-		Game(10, shot);
+		Game(10, FragShot(5));
 		var global = Go("global", 0, 0).AddComponent<GlobalDamageBonus>();
 		global.BonusText = "MASSACRE";
 		global.Reward = 1;
@@ -277,13 +288,39 @@ public class ShipTests : EngineTest
 	}
 
 	[Fact]
-	public void ScrapsFallPastTheDisconnectedShip()
+	public void ScrapsLieOnTheGroundUntilTheSwitchedOnVacuumPullsThemToTheConnectedShip()
 	{
 		Game();
 		var scrap = Object.Instantiate(Scrap(3, 2), new Vector3(-7, 4, 0), Quaternion.identity);
-		Frames(60);
-		Assert.True(scrap.transform.position.y < -5);
+		Frames(90);
+		Assert.Equal(-4.85f, scrap.transform.position.y, 2);
 		Assert.Equal(0, Stats.Instance.GetAmmoCollected(true));
+		_ship.transform.position = new Vector3(-7, -4, 0);
+		Frames(60);
+		Assert.Equal(3, Stats.Instance.GetAmmoCollected(true));
+
+		Go("tuto", 0, 0).AddComponent<DeactivateVacuumer>().WorkStepIn();
+		scrap = Object.Instantiate(Scrap(3, 2), new Vector3(-2, -3, 0), Quaternion.identity);
+		Frames(90);
+		Assert.Equal(new Vector3(-2, -4.85f, 0), scrap.transform.position);
+		Go("tuto", 0, 0).AddComponent<ActivateVacuumer>().WorkStepIn();
+		Frames(60);
+		Assert.Equal(6, Stats.Instance.GetAmmoCollected(true));
+	}
+
+	[Fact]
+	public void BonusScrapsThrownNearTheConnectedShipAreAllRecycled()
+	{
+		Random.InitState(2);
+		Game(10, FragShot(10));
+		_ship.transform.position = new Vector3(-7, -3, 0);
+		Foe<Enemy>(-5, -3, 1);
+		Foe<Enemy>(-5, -1.5f, 1);
+		EngineHost.Frame();
+		_ship.Fire();
+		Frames(300);
+		Assert.Equal(1, Bonus("DOUBLE FRAG", 10));
+		Assert.Empty(AGarbage.AllGarbages);
 	}
 
 	[Fact]

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: plain 2D physics (velocity moves bodies, overlapping boxes send OnTriggerEnter2D).
+// Stand-in for the Unity engine: plain 2D physics (velocity moves bodies, linear drag damps them, static solid boxes
+// stop solid bodies, overlapping boxes send OnTriggerEnter2D).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -13,6 +14,7 @@ namespace UnityEngine
 	{
 		public Vector2 velocity { get; set; }
 		public float mass { get; set; } = 1f;
+		public float drag { get; set; }
 
 		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
 		{
@@ -85,6 +87,7 @@ namespace UnityEngine
 				Rigidbody2D body = c as Rigidbody2D;
 				if (body != null && !body.Destroyed && body.gameObject.activeInHierarchy)
 				{
+					body.velocity = body.velocity * (1f / (1f + dt * body.drag));
 					body.transform.position = body.transform.position + (Vector3)(body.velocity * dt);
 				}
 			}
@@ -95,6 +98,16 @@ namespace UnityEngine
 				if (col != null && col.enabled && col.gameObject.activeInHierarchy)
 				{
 					colliders.Add(col);
+				}
+			}
+			foreach (Collider2D solid in colliders)
+			{
+				foreach (Collider2D wall in colliders)
+				{
+					if (!solid.isTrigger && !wall.isTrigger && solid.attachedRigidbody != null && wall.attachedRigidbody == null)
+					{
+						Stop(solid, wall.bounds);
+					}
 				}
 			}
 			HashSet<KeyValuePair<Collider2D, Collider2D>> now = new HashSet<KeyValuePair<Collider2D, Collider2D>>();
@@ -126,6 +139,29 @@ namespace UnityEngine
 				Enter(pair.Key, pair.Value);
 				Enter(pair.Value, pair.Key);
 			}
+		}
+
+		// A solid body's box inside a static solid box goes back out on the shallower side, its
+		// velocity into the box dropped.
+		private static void Stop(Collider2D solid, Bounds wall)
+		{
+			Bounds box = solid.bounds;
+			if (!Overlap(box, wall))
+			{
+				return;
+			}
+			Rigidbody2D body = solid.attachedRigidbody;
+			Vector2 v = body.velocity;
+			float right = wall.max.x - box.min.x, left = box.max.x - wall.min.x;
+			float up = wall.max.y - box.min.y, down = box.max.y - wall.min.y;
+			Vector3 move = System.Math.Min(left, right) < System.Math.Min(up, down)
+				? new Vector3(right < left ? right : -left, 0f, 0f)
+				: new Vector3(0f, up < down ? up : -down, 0f);
+			if (move.x * v.x < 0f || move.y * v.y < 0f)
+			{
+				body.velocity = move.x != 0f ? new Vector2(0f, v.y) : new Vector2(v.x, 0f);
+			}
+			body.transform.position = body.transform.position + move;
 		}
 
 		private static bool Overlap(Bounds a, Bounds b)
