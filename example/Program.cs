@@ -56,6 +56,8 @@ static class Program
 		}
 		if (EngineHost.QuitRequested)
 			Console.WriteLine("-- quit");
+		// The player closes the app: Unity writes PlayerPrefs.
+		PlayerPrefs.Save();
 	}
 
 	// A scene's objects are all made, fields set, before any of them wakes up (as when Unity loads a scene).

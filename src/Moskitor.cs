@@ -62,13 +62,13 @@ public class Moskitor : ABoss
 
     public void OnWeaponFinishedFiring()
     {
+        _weaponInUse = null;
         if (_remainingTime <= 0)
         {
             ExitSpecificBehaviour();
         }
         else
         {
-            _weaponInUse = null;
             FireCurrentCoolDown = WeaponCoolDown + Random.Range(0.8f * WeaponCoolDown, 1.2f * WeaponCoolDown);
         }
     }

@@ -399,6 +399,26 @@ public class EnemiesTests : EngineTest
 		Assert.Equal(1, Kills(Enemy.EnemiesTypes.BigShell));
 	}
 
+	[Fact]
+	public void MoskitorThatCannotAttackKeepsFiringPeriodAfterPeriod()
+	{
+		var boss = Boss<Moskitor>();
+		boss.CanAttack = false;
+		boss.SpecificBehaviourDuration = .5f;
+		boss.WeaponCoolDown = .3f;
+		var shot = _weapon.AddComponent<MoskitorSuperShot>();
+		shot.BulletPrefab = Prefab("bullet");
+		shot.Muzzle = _weapon.transform;
+		var shots = _weapon.GetComponent<Animator>().Triggers;
+		Until(() => boss.CurrentBehaviour == ABoss.State.SpecificBehaviour);
+		for (var period = 0; period < 3; period++)
+		{
+			var before = shots.Count;
+			Frames(30);
+			Assert.True(shots.Count > before);
+		}
+	}
+
 	[Theory]
 	[InlineData("laser", 3, 90, false)]
 	[InlineData("laser", 0, 100, true)]

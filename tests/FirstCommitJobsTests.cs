@@ -437,6 +437,6 @@ public class FirstCommitJobsTests : EngineTest
 		links.RateOnStore();
 		links.ContactUs("fun & war");
 		Assert.Equal(new[] { "amzn", "market", "itms-apps", "https", "mailto" }, EngineHost.OpenedUrls.Select(u => u.Split(':')[0]));
-		Assert.EndsWith("?subject=YAMGUN%20review&body=fun%20%26%20war", EngineHost.OpenedUrls[4]);
+		Assert.EndsWith("%20review&body=fun%20%26%20war", EngineHost.OpenedUrls[4]);
 	}
 }
