@@ -95,8 +95,8 @@ public abstract class ABoss : BigEnemy
         var endV = Vector2.zero;
         var t = 0.0f;
 
-        while ((GetComponent<Rigidbody2D>().velocity.x == 0)
-            || GetComponent<Rigidbody2D>().velocity.y == 0)
+        while ((GetComponent<Rigidbody2D>().velocity.x != 0)
+            || GetComponent<Rigidbody2D>().velocity.y != 0)
         {
             t += Time.deltaTime / 2.0f;
             var newVeclocity = Vector2.Lerp(initV, endV, t);

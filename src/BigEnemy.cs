@@ -42,7 +42,9 @@ public class BigEnemy : ExplodingPiecesEnemy
 
         Collider2D enemyExplodeBox = GetComponent<Collider2D>();
 
-       BoxCollider2D wallBox = WallBoom.gameObject.AddComponent<BoxCollider2D>();
+       BoxCollider2D wallBox = WallBoom.GetComponent<BoxCollider2D>();
+       if (wallBox == null)
+           wallBox = WallBoom.gameObject.AddComponent<BoxCollider2D>();
         wallBox.offset = new Vector2(
             enemyExplodeBox.bounds.center.x - enemyExplodeBox.bounds.extents.x/2f, 
             enemyExplodeBox.bounds.center.y);

@@ -57,7 +57,7 @@ public class BigShell : ABoss
     protected IEnumerator EnterUseSA()
     {
         Animator.SetBool("FireState", true);
-        _weaponInUse = Weapons[(int)(Random.value * Weapons.Length)];
+        _weaponInUse = Weapons[Random.Range(0, Weapons.Length)];
         if(_weaponInUse.OnGroundOnly)
         {
             float bottom = Camera.main.ViewportToWorldPoint(new Vector3(1,0,1)).y;

@@ -21,9 +21,13 @@ public class MenuSimplePositioner : MonoBehaviour
     private RectTransform _rectTransform;
     private float _target;
 
-    private void Start()
+    private void Awake()
     {
         _rectTransform = transform as RectTransform;
+    }
+
+    private void Start()
+    {
         if (_rectTransform == null)
         {
             throw new System.NullReferenceException(GetType().Name + " is designed to work with UI elements");

@@ -31,7 +31,7 @@ public class Moskitor : ABoss
 
         if (FireCurrentCoolDown <= 0 && _weaponInUse == null)
         {
-            _weaponInUse = Weapons[(int)(Random.value * Weapons.Length)];
+            _weaponInUse = Weapons[Random.Range(0, Weapons.Length)];
             _weaponInUse.Use(() => { });
         }
 

@@ -17,7 +17,7 @@ public class MultiExplosions : MonoBehaviour
 
 		Invoke("CreateExplosion", 0.05f);
 
-		for (var i = 1; i < NumberOfExplosions - 1; i++)
+		for (var i = 2; i < NumberOfExplosions - 1; i++)
 		{
 			Invoke("CreateExplosion", Random.value * ExplosionsDuration);
 		}

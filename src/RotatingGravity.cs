@@ -103,7 +103,7 @@ public class RotatingGravity : MonoBehaviour
         VaccumForce = new Vector2(result * VacuumStrength * _timeFactor, 9.81f);
 
         //event
-        if (Math.Abs(VaccumForce.x - oldVaccumValue) < 0.001f)
+        if (Math.Sign(VaccumForce.x) == Math.Sign(oldVaccumValue))
             return;
 
         if (Math.Abs(result) < 0.001f && OnGravityNormal != null)

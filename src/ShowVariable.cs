@@ -31,12 +31,15 @@ public class ShowVariable : MonoBehaviour {
         foreach (MonoBehaviour component in Target.GetComponents<MonoBehaviour>())
         {
             System.Type TargetType = component.GetType();
-            foreach (var varName in VariableNames)
+            for (int n = 0; n < VariableNames.Length; n++)
             {
+                var varName = VariableNames[n];
+                if (vars[n] != null)
+                    continue; // an earlier script already gave it
                 var fi = TargetType.GetField(varName);
                 if (fi != null)
                 {
-                    vars[i] = fi.GetValue(component).ToString();
+                    vars[n] = fi.GetValue(component).ToString();
                     i++;
                 }
                 else
@@ -44,7 +47,7 @@ public class ShowVariable : MonoBehaviour {
                     var pi = TargetType.GetProperty(varName);
                     if (pi != null)
                     {
-                        vars[i] = pi.GetValue(component, null).ToString();
+                        vars[n] = pi.GetValue(component, null).ToString();
                         i++;
                     }
                 }

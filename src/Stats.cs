@@ -157,8 +157,8 @@ public class Stats
 			return;
 		}
 
-		// Key is the enum name, then the level, then "Killed". GetKillCount(type, ...) sums levels
-		// from 0 upward and stops at the first missing level.
+		// Key is the enum name, then the level, then "Killed". GetKillCount(type, ...) sums the
+		// keys of every level found.
 		string statKey = type.ToString() + lvl + EnemyKilledKey;
 		IncrementStat(statKey);
 		IncrementStat(TotalEnemiesKilledKey);
@@ -350,16 +350,16 @@ public class Stats
 
 	public int GetKillCount(Enemy.EnemiesTypes type, bool onlyCurrentWave)
 	{
-		int lvl = 0;
+		int lvl;
 		int total = 0;
 
-		string statKey = type.ToString() + lvl + EnemyKilledKey;
+		string prefix = type.ToString();
 
-		while (Contains(statKey, onlyCurrentWave))
+		foreach (System.Collections.Generic.KeyValuePair<string, JSONValue> pair in onlyCurrentWave ? _currentLevelStatistics : Statistics)
 		{
-			total += GetCount(statKey, onlyCurrentWave);
-			statKey = type.ToString() + (lvl + 1) + EnemyKilledKey;
-			lvl++;
+			if (pair.Key.StartsWith(prefix) && pair.Key.EndsWith(EnemyKilledKey)
+				&& int.TryParse(pair.Key.Substring(prefix.Length, pair.Key.Length - prefix.Length - EnemyKilledKey.Length), out lvl))
+				total += (int)pair.Value.Number;
 		}
 		return total;
 	}

@@ -11,10 +11,17 @@ public class ToktokSpawner : Spawn
         float rnd;
 
         //dont spawn 2 toktok too close from each other (MinSpacePct constrains the limit)
-        do
+        if (MinSpacePct >= Mathf.Max(_previousValue, 1 - _previousValue))
         {
-            rnd = UnityEngine.Random.value;
-        } while (Mathf.Abs(rnd - _previousValue) < MinSpacePct);
+            rnd = _previousValue < 0.5f ? 1f : 0f; // no value is that far: the farthest end
+        }
+        else
+        {
+            do
+            {
+                rnd = UnityEngine.Random.value;
+            } while (Mathf.Abs(rnd - _previousValue) < MinSpacePct);
+        }
 
         _previousValue = rnd;
 

@@ -64,6 +64,9 @@ public class TutorialPanel : MonoBehaviour {
                 case Characters.GIRL:
                     CenterBoxCharacterIcon.sprite = GirlSprite;
                     break;
+                case Characters.ACHIEVEMENT:
+                    CenterBoxCharacterIcon.sprite = AchievementSprite;
+                    break;
                 default:
                     CenterBoxCharacterIcon.sprite = null;
                     break;

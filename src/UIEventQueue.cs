@@ -28,6 +28,7 @@ public class UIEventQueue : MonoBehaviour
 			return;
 		var evt = _queue.Dequeue();
 		evt.OnUiEventFinished += Instance.UIEventCompletedHandler;
+		evt.StartUiEvent();
 	}
 
 	void UIEventCompletedHandler(float delay)

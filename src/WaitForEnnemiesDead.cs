@@ -2,12 +2,19 @@ using UnityEngine;
 
 public class WaitForEnnemiesDead : MonoBehaviour {
     
+	private YAMGEnemiesSpawn.SpawnEvent _spawnsEmpty;
+
 	void Start ()
 	{
-	    YAMGEnemiesSpawn.Instance.OnSpawnsEmpty += () =>
+	    YAMGEnemiesSpawn.Instance.OnSpawnsEmpty += _spawnsEmpty = () =>
 	    {
 	        SendMessage("StepInVerified", SendMessageOptions.DontRequireReceiver);
 	    };
+	}
+
+	void OnDestroy ()
+	{
+	    YAMGEnemiesSpawn.Instance.OnSpawnsEmpty -= _spawnsEmpty;
 	}
 
 }

@@ -2,7 +2,13 @@ using UnityEngine;
 
 public class WaitForScrapsRecycled : MonoBehaviour {
 
-    void FixedUpdate () {
-	    Recycler.Instance.OnAmmoReloaded += () => SendMessage( "StepOutVerified", SendMessageOptions.DontRequireReceiver );
+    private Recycler.AmmoEvent _ammoReloaded;
+
+    void Start () {
+	    Recycler.Instance.OnAmmoReloaded += _ammoReloaded = () => SendMessage( "StepOutVerified", SendMessageOptions.DontRequireReceiver );
 	}
+
+    void OnDestroy () {
+        Recycler.Instance.OnAmmoReloaded -= _ammoReloaded;
+    }
 }

@@ -2,7 +2,13 @@ using UnityEngine;
 
 public class WaitForTruckCatch : MonoBehaviour
 {
+    private Recycler.AmmoTypeChangedEvent _ammoTypeChanged;
+
     void Start () {
-	    Recycler.Instance.OnAmmoTypeChanged += ( type, color ) => SendMessage( "StepInVerified" );
+	    Recycler.Instance.OnAmmoTypeChanged += _ammoTypeChanged = ( type, color ) => SendMessage( "StepInVerified" );
 	}
+
+    void OnDestroy () {
+        Recycler.Instance.OnAmmoTypeChanged -= _ammoTypeChanged;
+    }
 }

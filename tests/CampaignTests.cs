@@ -79,6 +79,7 @@ public class CampaignTests : EngineTest
 	static MenuSelector BuildMenu()
 	{
 		Make<EventSystem>();
+		var menu = Make<MenuSelector>(); // as in the menu scene, it starts before its panels
 		var canvas = Make<RectTransform>();
 		Func<MenuSimplePositioner> panel = () => Make<MenuSimplePositioner>(p => { Add<RectTransform>(p.gameObject); p.MenuCanvasTransform = canvas; p.AnimTime = 0.1f; });
 		var factory = panel();
@@ -88,7 +89,8 @@ public class CampaignTests : EngineTest
 		var boxGo = Off("ConfirmBox");
 		var box = Add<ConfirmBox>(boxGo, b => b.Question = Add<Text>(boxGo));
 		var nav = Make<Navigation>();
-		return Make<MenuSelector>(m => { m.GunFactory = factory; m.GunFacMenu = gunFac; m.ConfirmBox = box; m.Navigation = nav; });
+		menu.GunFactory = factory; menu.GunFacMenu = gunFac; menu.ConfirmBox = box; menu.Navigation = nav;
+		return menu;
 	}
 
 	[Fact]

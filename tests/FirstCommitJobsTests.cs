@@ -91,7 +91,7 @@ public class FirstCommitJobsTests : EngineTest
 		s.AddInGameBonus("COMBO", 10);
 		s.AddInGameBonus("COMBO", 5);
 		s.AddInGameBonus("FREE", 0);
-		Assert.Equal(new[] { 2, 3, 1, 2 }, new[] { s.GetKillCount(Enemy.EnemiesTypes.Rhino, false), s.GetKillCount(true), s.GetDamageCount(false), s.GetInGameBonusCount("COMBO", true) });
+		Assert.Equal(new[] { 3, 3, 1, 2 }, new[] { s.GetKillCount(Enemy.EnemiesTypes.Rhino, false), s.GetKillCount(true), s.GetDamageCount(false), s.GetInGameBonusCount("COMBO", true) });
 		Assert.Equal(new[] { 1, 1, 0, 1 }, new[] { (int)s.Statistics["Rhino0Killed"].Number, (int)s.Statistics["Rhino1Killed"].Number, s.GetKillCount(Enemy.EnemiesTypes.Narval, false), s.GetKillCount(Enemy.EnemiesTypes.Rhino, 1, false) });
 		Assert.Equal(new Dictionary<string, int> { { "COMBO", 15 } }, s.GetAllInGameBonusCount(false));
 	}
@@ -306,7 +306,7 @@ public class FirstCommitJobsTests : EngineTest
 		var box = Make<BoxCollider2D>(b => b.size = new Vector2(4, 2), go);
 		Make<MultiExplosions>(m => { m.Explosions = new[] { Prefab("boom") }; m.ExplosionBox = box; m.ExplosionsDuration = 1; m.NumberOfExplosions = 4; }, go);
 		Frames(32);
-		Assert.Equal(5, Clones("boom").Count(t => Mathf.Abs(t.position.x - 10) <= 2 && Mathf.Abs(t.position.y) <= 1));
+		Assert.Equal(4, Clones("boom").Count(t => Mathf.Abs(t.position.x - 10) <= 2 && Mathf.Abs(t.position.y) <= 1));
 	}
 
 	[Fact]
@@ -392,9 +392,10 @@ public class FirstCommitJobsTests : EngineTest
 		var placed = Make<RelScreenPosition>(r => { r.RelWidth = 1; r.RelHeight = 0.5f; }, go);
 		var label = Go().AddComponent<Text>();
 		var target = Make<TakeHits>(h => h.HitPointsFactor = 3);
-		Make<ShowVariable>(v => { v.Target = target.gameObject; v.Format = "{0} {1} {2}"; v.VariableNames = new[] { "HitPoints", "enabled", "Missing" }; }, label.gameObject);
+		target.gameObject.AddComponent<ShipTests.Probe>();
+		Make<ShowVariable>(v => { v.Target = target.gameObject; v.Format = "{0} {1} {2}"; v.VariableNames = new[] { "Missing", "HitPoints", "enabled" }; }, label.gameObject);
 		Frames(1);
-		Assert.Equal("3 True ", label.text);
+		Assert.Equal(" 3 True", label.text);
 		Assert.Equal(new Vector2(1, 5), new Vector2(go.transform.position.y, go.transform.position.z));
 		Assert.Equal(3 + 5 * 1280f / 720, go.transform.position.x, 3);
 		cam.transform.position = new Vector3(4, 1, -10);

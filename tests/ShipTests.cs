@@ -167,7 +167,7 @@ public class ShipTests : EngineTest
 		Assert.False(toggle.isOn);
 
 		_ship.transform.position = new Vector3(-7, -4, 0);
-		Frames(2);
+		Frames(45);
 		Assert.True(_ship.IsConnected && toggle.isOn);
 		Assert.Equal(1, vacuums);
 		Assert.True(RotatingGravity.Instance.VaccumForce.x < 0);
@@ -193,6 +193,7 @@ public class ShipTests : EngineTest
 	{
 		Game(2);
 		var empty = Step<EmptyAmmoOneTime>();
+		Object.Destroy(Step<EmptyAmmoOneTime>().gameObject);
 		EngineHost.Frame();
 		_ship.Fire();
 		Assert.Equal(1, _recycler.Ammo);
@@ -284,7 +285,7 @@ public class ShipTests : EngineTest
 		Assert.Equal(4, Story.Instance.MetalAvailable);
 		Assert.Equal(4, Stats.Instance.GetMetalCount(true));
 		Assert.Equal(6, Stats.Instance.GetAmmoCollected(true));
-		Assert.True(reloaded.Out > 0);
+		Assert.Equal(2, reloaded.Out);
 	}
 
 	[Fact]

@@ -127,6 +127,11 @@ public class WavesTests : EngineTest
 			Assert.True(Mathf.Abs(toktok[i] - toktok[i - 1]) >= .3f - 1e-4f);
 		}
 		Assert.All(Lanes(spiders), v => Assert.InRange(v, .25f - 1e-4f, .75f + 1e-4f));
+
+		toktoks.MinSpacePct = 2;
+		toktoks.SpawnOne();
+		toktoks.SpawnOne();
+		Assert.Equal(new[] { 0.0, 1.0 }, Lanes(toktoks).TakeLast(2).Select(v => System.Math.Round(v, 3)).Order());
 	}
 
 	[Fact]

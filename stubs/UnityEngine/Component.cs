@@ -4,6 +4,13 @@ using System.Collections;
 
 namespace UnityEngine
 {
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string message) : base(message)
+		{
+		}
+	}
+
 	public class Component : Object
 	{
 		private GameObject _gameObject;
@@ -76,16 +83,21 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName)
 		{
-			_gameObject.SendMessage(methodName);
+			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 		}
 
 		public void SendMessage(string methodName, SendMessageOptions options)
 		{
-			_gameObject.SendMessage(methodName, options);
+			SendMessage(methodName, null, options);
 		}
 
+		// As in Unity, a destroyed component can no longer reach its object.
 		public void SendMessage(string methodName, object value, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
+			if (Destroyed)
+			{
+				throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
+			}
 			_gameObject.SendMessage(methodName, value, options);
 		}
 	}

@@ -40,7 +40,7 @@ namespace Assets.Input
 
         private void OnFingerUp(FingerUpEvent evt)
         {
-            if (evt.Selection != gameObject)
+            if (evt.Selection != gameObject || evt.Finger.Index != _fingerId)
                 return;
             _fingerId = null;
             _fingerPos = evt.Position;

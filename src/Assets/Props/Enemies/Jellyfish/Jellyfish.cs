@@ -53,6 +53,7 @@ namespace Assets.Props.Enemies.Jellyfish
                 else if (!_canHide && _timeSinceLastSwitch > VisibleDuration)
                 {
                     _animator.SetTrigger("Flap");
+                    _timeSinceLastSwitch = 0;
                 }
 
                 else if (_invisible && _timeSinceLastSwitch > InvisibleDuration)
