@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Component, Behaviour and MonoBehaviour (coroutines, Invoke).
+// Stand-in for the Unity engine: Component, Behaviour and MonoBehaviour (coroutines, Invoke), MissingReferenceException.
 using System;
 using System.Collections;
 
