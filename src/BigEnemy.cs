@@ -20,7 +20,7 @@ public class BigEnemy : ExplodingPiecesEnemy
     private IEnumerator ExplodeAndWait()
     {
         BigBoom.ExplosionBox = GetComponent<Collider2D>();
-        GameObject boom = (GameObject)Instantiate(BigBoom.gameObject, transform.position, Quaternion.identity);
+        GameObject boom = Instantiate(BigBoom.gameObject, transform.position, Quaternion.identity);
         boom.transform.parent = transform;
 
         DropScrapsProgressively(BigBoom.ExplosionsDuration);
@@ -54,7 +54,7 @@ public class BigEnemy : ExplodingPiecesEnemy
 
         WallBoom.ExplosionBox = wallBox; 
 
-        GameObject wallboom = (GameObject)Instantiate(WallBoom.gameObject, transform.position, Quaternion.identity);
+        GameObject wallboom = Instantiate(WallBoom.gameObject, transform.position, Quaternion.identity);
         wallboom.transform.parent = null;
 
         while (wallboom != null)

@@ -27,6 +27,6 @@ public class BulletPool : MonoBehaviour
 
 	public GameObject Get(BulletType type, Vector3 position)
 	{
-		return (GameObject)Instantiate(Prefabs[(int)type], position, Quaternion.identity);
+		return Instantiate(Prefabs[(int)type], position, Quaternion.identity);
 	}
 }

@@ -30,10 +30,10 @@ public class LittleGirl : ExplodingPiecesEnemy
         if (_animator == null)
             return;
 
-        if (ratio < 0.33333334f)
+        if (ratio < 1f / 3)
             _animator.SetTrigger("Stage2");
 
-        else if (ratio < 0.6666667f)
+        else if (ratio < 2f / 3)
             _animator.SetTrigger("Stage1");
     }
 }

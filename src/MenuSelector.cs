@@ -97,7 +97,7 @@ public class MenuSelector : MonoBehaviour
 
     public void AskQuit()
     {
-        ConfirmBox.PromptYesNo = string.Format("Leave the battlefield?");
+        ConfirmBox.PromptYesNo = "Leave the battlefield?";
         ConfirmBox.OnConfirm += () =>
         {
             Navigation.Quit();

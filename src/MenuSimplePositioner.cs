@@ -158,7 +158,7 @@ public class MenuSimplePositioner : MonoBehaviour
     {
         if (MoveAnimation == MoveDirection.Down || MoveAnimation == MoveDirection.Up)
         {
-            return _height / AnimTime; ;
+            return _height / AnimTime;
         }
         else if (MoveAnimation == MoveDirection.Left || MoveAnimation == MoveDirection.Right)
         {

@@ -21,8 +21,7 @@ public class MoskitorVulcain : ABossWeapon
     public override void Use(System.Action after)
     {
         _previousSpeed = _parent.GetComponent<Rigidbody2D>().velocity;
-        var v = _previousSpeed * FractionOfPreviousSpeed;
-        _parent.GetComponent<Rigidbody2D>().velocity = v;
+        _parent.GetComponent<Rigidbody2D>().velocity = _previousSpeed * FractionOfPreviousSpeed;
 
         Animator.SetTrigger("FireVulcain");
         InvokeRepeating("FireVulcain", 0.4f, 1.0f / BulletsPerSecond);

@@ -56,7 +56,6 @@ public class ScreenShake : MonoBehaviour
 	/// </summary>
 	public static void Shake(float amount)
 	{
-		var time = Instance.ShakeDuration;
-		Instance.SetShake(time, amount);
+		Instance.SetShake(Instance.ShakeDuration, amount);
 	}
 }

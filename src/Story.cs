@@ -222,11 +222,7 @@ public class Story : MonoBehaviour
 		// Levels lacking "wall" or "day" are left out of the ordering.
 		var levelsOfTheWall = Levels.Where(x => x != null && x.Obj.ContainsKey("wall") && x.Obj.ContainsKey("day") && x.Obj["wall"].Str == wallName);
 
-		var day = levelsOfTheWall.OrderBy(x => x.Obj["day"].Number);
-
-		var orderedLevels = day;
-
-		return orderedLevels;
+		return levelsOfTheWall.OrderBy(x => x.Obj["day"].Number);
 	}
 
 	public bool CanBuyAnything ()
