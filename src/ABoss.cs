@@ -99,14 +99,14 @@ public abstract class ABoss : BigEnemy
             || GetComponent<Rigidbody2D>().velocity.y != 0)
         {
             t += Time.deltaTime / 2.0f;
-            var newVeclocity = Vector2.Lerp(initV, endV, t);
+            var newVelocity = Vector2.Lerp(initV, endV, t);
             if (transform.position.y > FireTopPosition 
                 || transform.position.y < FireBottomPosition)
             {
-                newVeclocity = Vector2.zero;
+                newVelocity = Vector2.zero;
             }
 
-            GetComponent<Rigidbody2D>().velocity = newVeclocity;
+            GetComponent<Rigidbody2D>().velocity = newVelocity;
 
             yield return null;
         }

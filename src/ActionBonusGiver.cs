@@ -67,18 +67,18 @@ public class ActionBonusGiver : MonoBehaviour
                 instance = InstantiateOne();
             instance.SetActive(true);
 
-            float angleInDegreef = Random.value * 360;
-            float x = Mathf.Sin(angleInDegreef) * 400;
-            float y = Mathf.Cos(angleInDegreef) * 400;
+            float angle = Random.value * 360;
+            float x = Mathf.Sin(angle) * 400;
+            float y = Mathf.Cos(angle) * 400;
 
             instance.GetComponent<Rigidbody2D>().AddForce(new Vector2(x, y), ForceMode2D.Force);
 
             instance.transform.parent = null; //on le débarasse de sa parenté
             instance.transform.position = centerOnScreen ? Camera.main.ScreenToWorldPoint(_screenCenter) : bonus.transform.position;
 
-            AmmoGarbage bb = instance.GetComponent<AmmoGarbage>();
-            bb.NbAmmo = thisReward;
-            bb.NbMetalFragment = thisReward;
+            AmmoGarbage garbage = instance.GetComponent<AmmoGarbage>();
+            garbage.NbAmmo = thisReward;
+            garbage.NbMetalFragment = thisReward;
             rewardLeft -= thisReward;
         }
     }

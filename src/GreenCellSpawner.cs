@@ -19,12 +19,12 @@ public class GreenCellSpawner : ConstrainedSpawner
     {
         var spawned = base.SpawnOne(index, position);
         var cell = spawned.GetComponent<Assets.Props.Enemies.GreenCell.GreenCell>();
-        cell.SpawnGreenCellChildren = SpawnChilden;
+        cell.SpawnGreenCellChildren = SpawnChildren;
 
         return spawned;
     }
 
-    private void SpawnChilden(Vector2 parentViewportPosition, float positionZ, int level)
+    private void SpawnChildren(Vector2 parentViewportPosition, float positionZ, int level)
     {
         var distanceUp = parentViewportPosition.y - _viewportLowerSpawnBound;
         var distanceDown = _viewportUpperSpawnBound - parentViewportPosition.y;

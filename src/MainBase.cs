@@ -102,10 +102,10 @@ public class MainBase : MonoBehaviour
         if (other.tag != "enemy")
             return;
 
-        ExplodingPiecesEnemy com = other.gameObject.GetComponent<ExplodingPiecesEnemy>();
+        ExplodingPiecesEnemy explodingEnemy = other.gameObject.GetComponent<ExplodingPiecesEnemy>();
 
-        if (com != null)
-            com.WallTouched();
+        if (explodingEnemy != null)
+            explodingEnemy.WallTouched();
 
         Enemy enemy = other.GetComponent<Enemy>();
         if (enemy != null)

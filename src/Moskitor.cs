@@ -76,9 +76,9 @@ public class Moskitor : ABoss
     private void AvoidVerticalOutOfScreen()
     {
         var yspeed = GetComponent<Rigidbody2D>().velocity.y;
-        var cond1 = transform.position.y >= FireTopPosition && yspeed > 0;
-        var cond2 = transform.position.y <= FireBottomPosition && yspeed < 0;
-        if (cond1 || cond2)
+        var leavingTop = transform.position.y >= FireTopPosition && yspeed > 0;
+        var leavingBottom = transform.position.y <= FireBottomPosition && yspeed < 0;
+        if (leavingTop || leavingBottom)
         {
             yspeed *= -1;
             GetComponent<Rigidbody2D>().velocity = new Vector2(0, yspeed);

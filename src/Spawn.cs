@@ -91,18 +91,18 @@ public class Spawn : MonoBehaviour
 	protected virtual GameObject SpawnOne(int index, Vector3? position = null)
 	{
 		var spawned = Instantiate(Items[index]);
-		var clds = spawned.GetComponent<Enemy>();
-		if (clds != null)
+		var enemy = spawned.GetComponent<Enemy>();
+		if (enemy != null)
 		{
-			clds.Level = index;
+			enemy.Level = index;
 		}
 		else
 		{
-			var clds2 = spawned.GetComponentsInChildren<Enemy>();
+			var childEnemies = spawned.GetComponentsInChildren<Enemy>();
 
-			foreach (var cld in clds2)
+			foreach (var childEnemy in childEnemies)
 			{
-				cld.Level = index;
+				childEnemy.Level = index;
 			}
 		}
 
@@ -110,7 +110,7 @@ public class Spawn : MonoBehaviour
 		spawned.transform.position = position.HasValue ? position.Value : SpawnLocation();
 		spawned.transform.parent = transform;
 
-		YAMGEnemiesSpawn.Instance.EnemyCreated(clds);
+		YAMGEnemiesSpawn.Instance.EnemyCreated(enemy);
 
 		return spawned;
 	}
@@ -166,9 +166,9 @@ public class Spawn : MonoBehaviour
 
 	private void ResumeSpawning()
 	{
-		foreach (var spawnArgse in _waitingToSpawn)
+		foreach (var spawnArgs in _waitingToSpawn)
 		{
-			StartCoroutine("SpawnOneDelayed", spawnArgse);
+			StartCoroutine("SpawnOneDelayed", spawnArgs);
 		}
 	}
 

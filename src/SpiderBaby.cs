@@ -16,10 +16,10 @@ public class SpiderBaby : ExplodingPiecesEnemy
         _savedSpeed = GetComponent<Rigidbody2D>().velocity;
         GetComponent<Rigidbody2D>().velocity = Vector2.zero;
 
-        StartCoroutine("Expend");
+        StartCoroutine("Expand");
     }
 
-    IEnumerator Expend()
+    IEnumerator Expand()
     {
         Vector3 directionUnit = (transform.position - CenterPosition).normalized;
         float ratio = UnityEngine.Random.Range(0.6f, 1.0f);

@@ -49,9 +49,9 @@ public class SpiderMama : ExplodingPiecesEnemy
         foreach (var baby in Babies)
         {
             baby.transform.parent = transform.parent;
-            SpiderBaby spb = baby.GetComponent<SpiderBaby>();
-            spb.CenterPosition = BabiesCenter.position;
-            spb.Radius = BabiesMaxRadius;
+            SpiderBaby spiderBaby = baby.GetComponent<SpiderBaby>();
+            spiderBaby.CenterPosition = BabiesCenter.position;
+            spiderBaby.Radius = BabiesMaxRadius;
             baby.SetActive(true);
 
 			baby.transform.parent = transform.parent;

@@ -289,8 +289,8 @@ public class Stats
 	/// </summary>
 	private bool Contains(string key, bool onlyCurrentWave)
 	{
-		var jSONObject = onlyCurrentWave ? _currentLevelStatistics : Statistics;
-		return jSONObject.ContainsKey(key);
+		var store = onlyCurrentWave ? _currentLevelStatistics : Statistics;
+		return store.ContainsKey(key);
 	}
 
 	/// <summary>
@@ -299,14 +299,14 @@ public class Stats
 	/// </summary>
 	private int GetCount(string key, bool onlyCurrentWave)
 	{
-		var jSONObject = onlyCurrentWave ? _currentLevelStatistics : Statistics;
+		var store = onlyCurrentWave ? _currentLevelStatistics : Statistics;
 
-		if (!jSONObject.ContainsKey(key))
+		if (!store.ContainsKey(key))
 		{
-			jSONObject.Add(key, 0);
+			store.Add(key, 0);
 		}
 
-		return (int)jSONObject[key].Number;
+		return (int)store[key].Number;
 	}
 
 	/// <summary>
@@ -393,9 +393,9 @@ public class Stats
 		//Value : quantity
 
 		System.Collections.Generic.Dictionary<string, int> result = new System.Collections.Generic.Dictionary<string, int>();
-		JSONObject jSONObject = onlyCurrentWave ? _currentLevelStatistics : Statistics;
+		JSONObject store = onlyCurrentWave ? _currentLevelStatistics : Statistics;
 
-		foreach (System.Collections.Generic.KeyValuePair<string, JSONValue> pair in jSONObject)
+		foreach (System.Collections.Generic.KeyValuePair<string, JSONValue> pair in store)
 		{
 			// Only bonuses whose metal entry is above zero appear.
 			if (pair.Key.StartsWith(InGameBonusMetalKey) && pair.Value.Number > 0)

@@ -268,9 +268,9 @@ public class Story : MonoBehaviour
 
 		if (Upgrades != null)
 		{
-			var resultSA = Upgrades[text];
-			if (resultSA != null)
-				return resultSA.Obj;
+			var resultUpgrade = Upgrades[text];
+			if (resultUpgrade != null)
+				return resultUpgrade.Obj;
 		}
 
 		return null;
@@ -355,14 +355,14 @@ public class Story : MonoBehaviour
 	public bool HasAllGold()
 	{
 		// Only levels with a non-empty "wall" are counted; with none, All returns true.
-		var completedLevels = Levels.Where(level => IsWallLevel(level.Obj));
-		return completedLevels.All(level => LevelCompletion(level.Obj) == LevelSelector.Completion.GOLD);
+		var wallLevels = Levels.Where(level => IsWallLevel(level.Obj));
+		return wallLevels.All(level => LevelCompletion(level.Obj) == LevelSelector.Completion.GOLD);
 	}
 
 	public bool HasCompletedAllLevels()
 	{
-		var completedLevels = Levels.Where(level => IsWallLevel(level.Obj));
-		return completedLevels.All(level => LevelCompletion(level.Obj) != LevelSelector.Completion.INCOMPLETE);
+		var wallLevels = Levels.Where(level => IsWallLevel(level.Obj));
+		return wallLevels.All(level => LevelCompletion(level.Obj) != LevelSelector.Completion.INCOMPLETE);
 	}
 
 	private bool IsWallLevel(JSONObject level)

@@ -20,8 +20,8 @@ public class XFrag : ADamageBasedBonus
 
     protected override void DamageDealt(TakeHits thing, float dmg)
     {
-        Enemy s = thing as Enemy;
-        if (s != null && s.Type == Enemy.EnemiesTypes.BossBullet)
+        Enemy enemy = thing as Enemy;
+        if (enemy != null && enemy.Type == Enemy.EnemiesTypes.BossBullet)
             return;
         if (thing.HitPoints <= 0 && !_alreadyHappend)
         {
