@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 5: enemies crossing to the wall, each kind's rule, the bosses and the wall.
+// Enemies crossing to the wall, each kind's rule, the bosses and the wall.
 public class EnemiesTests : EngineTest
 {
 	public class Scrap : MonoBehaviour

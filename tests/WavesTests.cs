@@ -5,7 +5,7 @@ using Assets.Props.Enemies.GreenCell;
 using UnityEngine;
 using Xunit;
 
-// Issue 7: the level's waves through the game scene's spawners, tutorial steps and enemies.
+// The level's waves through the game scene's spawners, tutorial steps and enemies.
 public class WavesTests : EngineTest
 {
 	public class StepProbe : MonoBehaviour

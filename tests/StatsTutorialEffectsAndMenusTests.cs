@@ -13,7 +13,7 @@ using Xunit;
 using Object = UnityEngine.Object;
 using P = TutorialPanel;
 
-public class FirstCommitJobsTests : EngineTest
+public class StatsTutorialEffectsAndMenusTests : EngineTest
 {
 	// Fields are set before Awake, as a scene sets them.
 	static T Make<T>(Action<T> set = null, GameObject go = null) where T : Component
